@@ -18,7 +18,7 @@ public class DatabaseShields : MonoBehaviour
 	/// <summary>
 	/// Each call gives a new Shield bound to ship, so ships never share shield health.
 	/// </summary>
-	public Shield GetShield(int id, Ship ship){
+	public Shield GetShield(int id, Ship ship = null){
 		Shield tempShield = shieldList [id];
 		
 		return new Shield (tempShield.shieldID, tempShield.shipId, tempShield.level, tempShield.shieldName, tempShield.shieldDesc, tempShield.maxShieldHealth, tempShield.shieldHealth, tempShield.chargeRate, tempShield.chargeDelay, tempShield.currentDelay, ship);
