@@ -136,7 +136,7 @@ public static class Host
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 			{
 				object v = f.GetValue(c);
-				Say("  " + f.Name + " = " + (v is Object o ? (o == null ? "null" : o.name) : v is System.Collections.ICollection col ? "[" + col.Count + "]" : v ?? "null"));
+				Say("  " + f.Name + " = " + (v is UnityEngine.Object o ? (o == null ? "null" : o.name) : v is System.Collections.ICollection col ? "[" + col.Count + "]" : v ?? "null"));
 			}
 		}
 	}

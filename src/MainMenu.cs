@@ -100,7 +100,10 @@ public class MainMenu : MonoBehaviour {
 		PlayerPrefs.SetInt("FinishScreen",0);
 		
 		int currLevel = PlayerPrefs.GetInt(1 + "" + shipnum + "Level");
-		int currExp = PlayerPrefs.GetInt(1 + "" + shipnum + "Experiance");
+		int currExp = PlayerPrefs.GetInt(1 + "" + shipnum + "Experience") + tempExp;
+		while(currExp >= fit.leveling.ExperienceNeeded(currLevel)) currLevel++;
+		PlayerPrefs.SetInt(1 + "" + shipnum + "Level", currLevel);
+		PlayerPrefs.SetInt(1 + "" + shipnum + "Experience", currExp);
 	}
 	
 	/// <summary>

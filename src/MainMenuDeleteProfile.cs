@@ -12,8 +12,8 @@ public class MainMenuDeleteProfile : MonoBehaviour {
 	}
 	
 	public void dialogYes() {
-		// Removes only the name key under "Profile". Other keys for that slot stay in place.
-		PlayerPrefs.DeleteKey(profile.ToString () + "Profile");
+		// Removes only the name key under "ProfileName". Other keys for that slot stay in place.
+		PlayerPrefs.DeleteKey(profile.ToString () + "ProfileName");
 		button.Refresh();
 	}
 	

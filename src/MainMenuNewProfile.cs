@@ -27,7 +27,7 @@ public class MainMenuNewProfile : MonoBehaviour {
 
 
 		//Create player profile
-		PlayerPrefs.SetString(slot + "Profile", profileName);
+		PlayerPrefs.SetString(slot + "ProfileName", profileName);
 		PlayerPrefs.SetString(slot + "Ships", s1);
 		PlayerPrefs.SetInt(slot + "LastShipId", 0);
 		PlayerPrefs.SetString(slot + "CargoItemStorage", "");

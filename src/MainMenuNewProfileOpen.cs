@@ -6,8 +6,8 @@ public class MainMenuNewProfileOpen : MonoBehaviour {
 	
 	void OnPress(bool pressed) {
 		if(pressed) {
-			// Sets the flag to false, which sends the camera target back to startPos.
-			menuCam.newProfileOpen = false;
+			// Sets the flag, which turns the camera target to the ship.
+			menuCam.newProfileOpen = true;
 		}
 	}
 }

@@ -32,7 +32,7 @@ public class MainMenuProfileButton : MonoBehaviour
 			Debug.Log ("starting new profile in slot"+slotNum);
 		}else{
 			// Only an existing profile becomes the current slot.
-			PlayerPrefs.SetInt("currentSlot",slotNum);
+			PlayerPrefs.SetInt("CurrentSlot",slotNum);
 		}
 	}
 	

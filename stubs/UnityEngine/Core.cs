@@ -468,7 +468,9 @@ namespace UnityEngine
 			if (was == now || building || g.isPrefab) return;
 			foreach (Transform t in g.transform.SelfAndDescendants().ToList())
 			{
-				if (!t.gameObject.activeSelfField) continue;
+				bool chain = true;
+				for (Transform x = t; x != g.transform; x = x.parentField) chain &= x.gameObject.activeSelfField;
+				if (!chain) continue;
 				foreach (Component c in t.gameObject.components.ToList())
 					if (now) Wake(c);
 					else if (c is Behaviour b && b.enabledField) Call(b, "OnDisable");

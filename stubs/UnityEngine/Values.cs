@@ -76,7 +76,7 @@ namespace UnityEngine
             if (la < 1e-6f || lb < 1e-6f) return LerpUnclamped(a, b, t);
             Vector3 da = a / la, db = b / lb;
             double dot = Math.Clamp(Dot(da, db), -1f, 1f), th = Math.Acos(dot);
-            if (th < 1e-5) return LerpUnclamped(a, b, t);
+            if (th < 1e-3) return LerpUnclamped(a, b, t); // float noise in dot gives up to ~5e-4 for equal directions
             Vector3 rel = db - da * (float)dot;
             if (rel.sqrMagnitude < 1e-12f) { rel = Cross(da, Vector3.right); if (rel.sqrMagnitude < 1e-6f) rel = Cross(da, Vector3.up); }
             rel.Normalize();
