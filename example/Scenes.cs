@@ -10,6 +10,8 @@ public static partial class Scenes
 		EngineHost.RegisterScene("000_Splash", BuildSplash);
 		EngineHost.RegisterScene("000_MainMenu", BuildMenu);
 		EngineHost.RegisterScene("000_Fitting", BuildMenu);
+		EngineHost.RegisterScene("000_DevArea", BuildDevArea);
+		for (int w = 1; w <= 5; w++) { int n = w; EngineHost.RegisterScene("00" + n + "_Wave0" + n, () => BuildBattle(n)); }
 	}
 
 	// An object under parent (or at the root) with the given components.

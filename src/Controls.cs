@@ -598,12 +598,10 @@ public class Controls : MonoBehaviour
 			targetCamHeight = target;
 	}
 
-	/// <summary>
-	/// Does nothing; targetCamOffset has to be set directly.
-	/// </summary>
 	public void SetCameraOffset(float target, float speed)
 	{
-
+			camSlideSpeed = speed;
+			targetCamOffset = target;
 	}
 
 	/// <summary>
@@ -693,6 +691,7 @@ public class Controls : MonoBehaviour
 						{
 								if (playerScript != null)
 								{
+									PointSelect(Input.mousePosition);
 								}
 						}
 			
@@ -756,8 +755,7 @@ public class Controls : MonoBehaviour
 						}
 						else
 						{
-								// Without a target, W thrusts only while held; pressing S has no
-								// effect.
+								// Without a target, W and S thrust only while held.
 								if (Input.GetKeyDown (KeyCode.W)) {
 										playerScript.thrusterForward = true;
 								} else if (Input.GetKeyUp (KeyCode.W)) {
@@ -765,6 +763,7 @@ public class Controls : MonoBehaviour
 								}
 						
 								if (Input.GetKeyDown (KeyCode.S)) {
+										playerScript.thrusterBackward = true;
 								} else if (Input.GetKeyUp (KeyCode.S)) {
 										playerScript.thrusterBackward = false;
 								}

@@ -149,7 +149,13 @@ public class Player : MonoBehaviour {
 
 	public void SaveProfileData()
 	{
-
+		PlayerPrefs.SetInt("CurrentSlot", currentSlot);
+		PlayerPrefs.SetInt(currentSlot + "CurrentShip", currentShip);
+		PlayerPrefs.SetInt(currentSlot + "" + currentShip + "Level", level);
+		PlayerPrefs.SetInt(currentSlot + "" + currentShip + "EquippedWeapon", fittedWeap);
+		PlayerPrefs.SetInt(currentSlot + "" + currentShip + "EquippedShield", fittedShield);
+		PlayerPrefs.SetInt(currentSlot + "" + currentShip + "EquippedModule1", fittedMod1);
+		PlayerPrefs.SetInt(currentSlot + "" + currentShip + "EquippedModule2", fittedMod2);
 	}
 
 	private void SetExp(string s)

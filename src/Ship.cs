@@ -103,6 +103,7 @@ public class Ship : SpaceObject
 
 	public virtual void FixedUpdate()
 	{
+		if (playerOwned) DodgeThrusters(dodgeThrust);
 		CheckLimits();
 	}
 
@@ -490,7 +491,7 @@ public class Ship : SpaceObject
 
 	public virtual void TakeHit(float hulldamage, float shielddmg, Vector3 hitLocation, Ship attacker)
 	{
-		// God mode and same-faction hits deal no damage at all.
+		// God mode and hits from another ship of the same faction deal no damage at all.
 		if (playerOwned && globalObjects.playerControls.playerScript.god == true)
 		{
 			return;
@@ -498,7 +499,7 @@ public class Ship : SpaceObject
 
 		if (attacker != null)
 		{
-			if (attacker.faction == faction)
+			if (attacker.faction == faction && attacker != this)
 			{
 				return;
 			}

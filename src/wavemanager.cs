@@ -86,6 +86,7 @@ public class WaveManager : SpaceObject
 		if(!noEnemies){
 		enemiesMax = 0;
 		}
+		foreach(GameObject node in GameObject.FindGameObjectsWithTag("node")) if(node.GetComponent<AINode>().nodeType == AINode.NodeType.NODE_SPAWN) spawnNodes.Add(node.GetComponent<AINode>());
 		// do the maths
 		foreach(AINode temp in spawnNodes){
 			temp.waveManager = this;
