@@ -13,7 +13,6 @@ public static partial class Scenes
 		var dummy = Obj("Dummy", null, typeof(SphereCollider)).AddComponent<SpaceObject>();
 		dummy.tag = "Dummy";
 		dummy.touchable = true;
-		dummy.objectName = "Target Dummy";
 		dummy.transform.position = At(25f, 15f);
 		dummy.GetComponent<SphereCollider>().radius = 2f;
 
