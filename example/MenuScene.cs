@@ -22,17 +22,10 @@ public static partial class Scenes
 		}
 		// Options before LoadFPS, so a first start saves Options' High rather than LoadFPS' Low.
 		var options = Add<Options>("Options");
-		GameObject db = Obj("_SCENE_Databases", null, typeof(GlobalObjects), typeof(DatabaseWeapons), typeof(DatabaseModules),
-			typeof(DatabaseShields), typeof(DatabaseEngines), typeof(DatabaseShips), typeof(DatabaseIcons), typeof(CConsole), typeof(LoadFPS));
-		var global = db.GetComponent<GlobalObjects>();
-		global.databaseWeapons = db.GetComponent<DatabaseWeapons>();
-		global.databaseModules = db.GetComponent<DatabaseModules>();
-		global.databaseShields = db.GetComponent<DatabaseShields>();
-		global.databaseEngines = db.GetComponent<DatabaseEngines>();
-		global.databaseShips = db.GetComponent<DatabaseShips>();
-		var icons = db.GetComponent<DatabaseIcons>();
+		var global = Databases();
+		var icons = global.gameObject.AddComponent<DatabaseIcons>();
 		icons.defaultIcon = Sprite("DefaultIcon");
-		options.console = db.GetComponent<LoadFPS>().console = global.console = db.GetComponent<CConsole>();
+		options.console = global.console;
 
 		var music = Add<KeepOnLoad>("Music");
 		music.audio1 = music.gameObject.AddComponent<AudioSource>();

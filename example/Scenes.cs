@@ -40,6 +40,21 @@ public static partial class Scenes
 		return t;
 	}
 
+	// "_SCENE_Databases": GlobalObjects wired to its five databases, with the console and LoadFPS beside them.
+	static GlobalObjects Databases()
+	{
+		GameObject db = Obj("_SCENE_Databases", null, typeof(GlobalObjects), typeof(DatabaseWeapons), typeof(DatabaseModules),
+			typeof(DatabaseShields), typeof(DatabaseEngines), typeof(DatabaseShips), typeof(CConsole), typeof(LoadFPS));
+		var g = db.GetComponent<GlobalObjects>();
+		g.databaseWeapons = db.GetComponent<DatabaseWeapons>();
+		g.databaseModules = db.GetComponent<DatabaseModules>();
+		g.databaseShields = db.GetComponent<DatabaseShields>();
+		g.databaseEngines = db.GetComponent<DatabaseEngines>();
+		g.databaseShips = db.GetComponent<DatabaseShips>();
+		g.console = db.GetComponent<LoadFPS>().console = db.GetComponent<CConsole>();
+		return g;
+	}
+
 	// Blank placeholder art and sound.
 	public static Sprite Sprite(string name) { return new Sprite { name = name }; }
 	public static AudioClip Clip(string name) { return new AudioClip { name = name }; }

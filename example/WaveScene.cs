@@ -11,16 +11,8 @@ public static partial class Scenes
 	public static WaveManager BuildBattle(int wave)
 	{
 		// The databases and everything they hand out.
-		GameObject db = Obj("_SCENE_Databases");
-		var g = db.AddComponent<GlobalObjects>();
-		g.databaseWeapons = db.AddComponent<DatabaseWeapons>();
-		g.databaseModules = db.AddComponent<DatabaseModules>();
-		g.databaseShields = db.AddComponent<DatabaseShields>();
-		g.databaseEngines = db.AddComponent<DatabaseEngines>();
-		g.databaseShips = db.AddComponent<DatabaseShips>();
-		g.console = db.AddComponent<CConsole>();
+		var g = Databases();
 		g.console.orbCamera = EngineHost.MarkPrefab(Obj("OrbitCamera", null, typeof(Camera), typeof(CMouseOrbit)));
-		db.AddComponent<LoadFPS>().console = g.console;
 		g.ExplosionSmall = WaveEffect("ExplosionSmall", true);
 		g.ExplosionMedium = WaveEffect("ExplosionMedium", true);
 		g.ShockwaveSmall = WaveEffect("ShockwaveSmall", false);

@@ -725,6 +725,7 @@ namespace UnityEngine
 		{
 			down.Clear(); up.Clear();
 			touches.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
+			for (int i = 0; i < touches.Count; i++) touches[i] = new Touch { fingerId = touches[i].fingerId, position = touches[i].position, phase = TouchPhase.Stationary };
 		}
 		internal static void Reset()
 		{
