@@ -45,7 +45,6 @@ public static partial class Scenes
 		lt.enableOnceOnly = true;
 		lt.gameObject.SetActive(false);
 
-		// MainMenu before the camera, so its default profile exists when Fitting reads it.
 		var menu = Add<MainMenu>("MainMenu");
 		menu.canvasMain = main.gameObject;
 		menu.canvasFitting = fitC.gameObject;
@@ -65,6 +64,7 @@ public static partial class Scenes
 		fit.camShake.shake = 1f;
 		fit.camShake.enabled = false;
 		fit.inMain = true;
+		fit.enabled = false; // MainMenu enables it once a slot is chosen
 		fit.transition = lt;
 		fit.cameraPosMain = Point("CameraPosMain", 0, 3, -20);
 		fit.cameraPos1 = Point("CameraPos1", 0, 1, -10);

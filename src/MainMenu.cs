@@ -65,9 +65,10 @@ public class MainMenu : MonoBehaviour {
 	/// the temporary values so the screen does not show again.
 	/// </summary>
 	public void FinishScreen() {
-		// The key is built from slot 1 alone, whatever currentSlot holds. For example ship 1 reads
-		// "1CurrentShip" and kills go to "111Kills".
-		int shipnum = PlayerPrefs.GetInt(1 + "CurrentShip",1);
+		// Keys start with the saved slot. For example slot 2 reads "2CurrentShip" and, for ship 1,
+		// kills go to "21Kills".
+		int slot = PlayerPrefs.GetInt("CurrentSlot",1);
+		int shipnum = PlayerPrefs.GetInt(slot + "CurrentShip",1);
 		Camera.main.transform.position = fit.cameraPos1.position;
 		Camera.main.transform.rotation = fit.cameraPos1.rotation;
 		
@@ -93,17 +94,17 @@ public class MainMenu : MonoBehaviour {
 			textDesc.text = "Destroyed by a " + tempKiller + " in wave " + tempLastWave;
 		}
 		
-		int currKills = PlayerPrefs.GetInt(1 + "" + shipnum + "Kills");
-		PlayerPrefs.SetInt(1 + "" + shipnum + "Kills", currKills + tempKill);
+		int currKills = PlayerPrefs.GetInt(slot + "" + shipnum + "Kills");
+		PlayerPrefs.SetInt(slot + "" + shipnum + "Kills", currKills + tempKill);
 		PlayerPrefs.SetInt("TempExp",0);
 		PlayerPrefs.SetInt("TempKills",0);
 		PlayerPrefs.SetInt("FinishScreen",0);
 		
-		int currLevel = PlayerPrefs.GetInt(1 + "" + shipnum + "Level");
-		int currExp = PlayerPrefs.GetInt(1 + "" + shipnum + "Experience") + tempExp;
+		int currLevel = PlayerPrefs.GetInt(slot + "" + shipnum + "Level");
+		int currExp = PlayerPrefs.GetInt(slot + "" + shipnum + "Experience") + tempExp;
 		while(currExp >= fit.leveling.ExperienceNeeded(currLevel)) currLevel++;
-		PlayerPrefs.SetInt(1 + "" + shipnum + "Level", currLevel);
-		PlayerPrefs.SetInt(1 + "" + shipnum + "Experience", currExp);
+		PlayerPrefs.SetInt(slot + "" + shipnum + "Level", currLevel);
+		PlayerPrefs.SetInt(slot + "" + shipnum + "Experience", currExp);
 	}
 	
 	/// <summary>

@@ -125,13 +125,13 @@ public class WaveManager : SpaceObject
 					if(currentWaveTemp<10){
 						waveValue = "0"+currentWaveTemp;
 					}
-					// The key is "1" + currentShip + "HighestWave"; a missing key reads 0, so the
-					// first win always records.
-					int currentHighestWave = PlayerPrefs.GetInt(1+""+globalObjects.playerControls.playerScript.currentShip+"HighestWave");
+					// The key is the saved slot + currentShip + "HighestWave"; a missing key reads 0,
+					// so the first win always records.
+					int currentHighestWave = PlayerPrefs.GetInt(PlayerPrefs.GetInt("CurrentSlot")+""+globalObjects.playerControls.playerScript.currentShip+"HighestWave");
 					
 					
 					if(currentWave>currentHighestWave){
-						PlayerPrefs.SetInt(1+""+globalObjects.playerControls.playerScript.currentShip+"HighestWave", currentWave);
+						PlayerPrefs.SetInt(PlayerPrefs.GetInt("CurrentSlot")+""+globalObjects.playerControls.playerScript.currentShip+"HighestWave", currentWave);
 					}
 					
 					

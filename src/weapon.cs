@@ -49,9 +49,6 @@ public class Weapon
 		if (currentFireDelay <= 0.0f || ignoreDelay) {
 			owner = weapPoint.ship;
 			if(owner != null){
-				// An owned weapon always fires along the ship's facing, overriding the rotation
-				// passed in.
-				fireRotation = owner.transform.rotation;
 				currentFireDelay = owner.GetFireDelay(this);
 			}
 			if(projectile != null){

@@ -113,6 +113,23 @@ public class AITests : GameTest
 		Assert.True(shots.Count > 40 && shots.Any(p => p.transform.forward.x > 0.5f) && shots.Any(p => p.transform.forward.x < -0.5f));
 	}
 
+	// The sentry aims each shot at the player's ship, wherever it faces.
+	[Fact]
+	public void SentryShotsHeadTowardThePlayer()
+	{
+		AIBase b = Alone(5, typeof(AISentry));
+		Find("Player").GetComponent<Player>().god = true;
+		Me.transform.position = b.transform.position + new Vector3(25f, 0f, 0f);
+		var aims = new List<float>();
+		for (int i = 0; i < 120; i++)
+		{
+			Run(1);
+			Vector3 toMe = (Me.transform.position - b.transform.position).normalized;
+			aims.AddRange(Object.FindObjectsOfType(typeof(Projectile)).Cast<Projectile>().Where(p => p.owner == b.ship).Select(p => Vector3.Dot(p.GetComponent<Rigidbody>().velocity.normalized, toMe)));
+		}
+		Assert.True(aims.Count > 0 && aims.All(d => d > 0.95f));
+	}
+
 	// In fire range a missile goes at once; the first hold ends at once, then 10 s charge between missiles and 1 s hold after each.
 	[Fact]
 	public void RazorbackChargesMissilesAndHoldsAfterEach()

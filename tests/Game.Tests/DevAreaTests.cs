@@ -127,6 +127,7 @@ public class DevAreaTests : GameTest
 
 		// The hangar's ship bobs up toward 0.6 above its start, then back down.
 		Start("000_MainMenu");
+		Do("send MainMenu StartPressed");
 		Transform ship = Find("ModelShade").transform;
 		float top = 0f;
 		for (int i = 0; i < 500; i++) { Run(1); top = Mathf.Max(top, ship.position.y); }

@@ -41,7 +41,7 @@ public class MenuTests : GameTest
 		Assert.True(Shows("QualityText") && !Shows("Title"));
 		Do("send MainMenu BackPressed");
 		Assert.True(Shows("Title") && !Shows("QualityText"));
-		Do("send MainMenu StartPressed");
+		Do("send MainMenu StartPressed", "run 1");
 		Assert.True(Shows("ShipName: Shade") && !Shows("Title"));
 		PlayerPrefs.SetInt("12Level", 5);
 		PlayerPrefs.SetString("2ProfileName", "Bob");
@@ -186,7 +186,7 @@ public class MenuTests : GameTest
 	public void SwapCyclesAndDropsPressesDuringASwap(string press, string first, string second, int saved)
 	{
 		Start("000_MainMenu");
-		Do("send MainMenu StartPressed", "send MainCamera " + press, "send MainCamera " + press);
+		Do("send MainMenu StartPressed", "run 1", "send MainCamera " + press, "send MainCamera " + press);
 		Assert.Equal(first, Fit.currentShipName);
 		Assert.Equal(saved, Pref("1CurrentShip"));
 		Do("run 400", "send MainCamera " + press);
@@ -261,6 +261,7 @@ public class MenuTests : GameTest
 	public void TransitionFadesInAndAutoLoadsAfterItsDelay()
 	{
 		Start("000_MainMenu");
+		Do("send MainMenu StartPressed", "run 1");
 		var lt = Find("Transition").GetComponent<LevelTransition>();
 		Assert.True(lt.background.color.a > 0.9f);
 		Run(60);
@@ -283,6 +284,7 @@ public class MenuTests : GameTest
 	public void TransitionLoadsByNameAndResetsTime(string name, string scene)
 	{
 		Start("000_Fitting");
+		Do("send MainMenu StartPressed", "run 1");
 		GameObject menu = Find("MainMenu");
 		Time.timeScale = 0.5f;
 		Find("Transition").GetComponent<LevelTransition>().LoadLevel(name);

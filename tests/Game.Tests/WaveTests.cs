@@ -266,7 +266,23 @@ public class WaveTests : GameTest
 		ShootAll(p);
 		Assert.True(Shows("text Info: Wave 1 Completed!") && Find("DropShip"));
 		Run(1300);
-		Assert.Equal(("002_Wave02", 1), (Application.loadedLevelName, PlayerPrefs.GetInt("11HighestWave")));
+		Assert.Equal(("002_Wave02", 1), (Application.loadedLevelName, PlayerPrefs.GetInt("01HighestWave")));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void RunInSlotTwoIsCreditedToThatSlotAndShownInTheHangar()
+	{
+		Start("000_MainMenu");
+		Do("send NewProfile SaveName 2 Bob", "send ProfileButton2 OnClick", "send MainMenu StartPressed", "run 200", "send MainCamera Next", "run 300");
+		Assert.Equal((2, 1), (PlayerPrefs.GetInt("2CurrentShip"), PlayerPrefs.GetInt("1CurrentShip")));
+		PlayerPrefs.SetInt("22Experience", 100);
+		Do("send MainCamera Launch", "run 920");
+		ShootAll(Find("Player").GetComponent<Player>());
+		Do("run 2100", "send Player SelfDestruct", "run 1", "send MainCamera ButtonFitting", "run 5");
+		Assert.Equal(new[] { 150, 1, 5, 1 }, new[] { "22Experience", "22Level", "22Kills", "22HighestWave" }.Select(k => PlayerPrefs.GetInt(k)));
+		Do("send MainMenu FinishFinishScreen", "run 1");
+		Assert.True(Shows("ShipName: FireFly") && Shows("ShipExp: 150 / 185") && Shows("ShipLevel: 1") && Shows("ShipKills: 5") && Shows("ShipBestWave: 1"));
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
@@ -295,7 +311,7 @@ public class WaveTests : GameTest
 		Assert.True(Shows("text WaveLabel: Wave 5 BOSS") && Shows("text EnemyCount: 6 Ships"));
 		ShootAll(p);
 		Run(1230);
-		Assert.Equal(5, PlayerPrefs.GetInt("11HighestWave"));
+		Assert.Equal(5, PlayerPrefs.GetInt("01HighestWave"));
 		Run(70);
 		Assert.Equal(("000_Fitting", "Finished"), (Application.loadedLevelName, PlayerPrefs.GetString("Killer")));
 	}
