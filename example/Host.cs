@@ -66,7 +66,7 @@ public static class Host
 				break;
 			case "key": EngineHost.SetKey(Enum.Parse<KeyCode>(w[1]), w[2] == "down"); break;
 			case "type": EngineHost.TypeText(line.Substring(5)); break;
-			case "axis": Input.SetAxis(w[1], F(w[2])); break;
+			case "axis": Input.SetAxis(string.Join(" ", w[1..^1]), F(w[^1])); break;
 			case "mouse": Input.mousePosition = new Vector3(F(w[1]), F(w[2]), 0f); break;
 			case "button": Input.Set(KeyCode.Mouse0 + int.Parse(w[1]), w[2] == "down"); break;
 			case "touch":
@@ -130,6 +130,8 @@ public static class Host
 
 	static void Inspect(GameObject go)
 	{
+		Transform t = go.transform;
+		Say("position " + t.position + " euler " + t.eulerAngles + " scale " + t.localScale);
 		foreach (Component c in go.GetComponents<Component>())
 		{
 			Say(c.GetType().Name + (c is Behaviour b && !b.enabled ? " (disabled)" : ""));
@@ -138,6 +140,7 @@ public static class Host
 				object v = f.GetValue(c);
 				Say("  " + f.Name + " = " + (v is UnityEngine.Object o ? (o == null ? "null" : o.name) : v is System.Collections.ICollection col ? "[" + col.Count + "]" : v ?? "null"));
 			}
+			if (c is Renderer r) foreach (Material m in r.sharedMaterials) Say("  material " + m?.name + " color " + m?.color + " renderQueue " + m?.renderQueue);
 		}
 	}
 }

@@ -40,7 +40,7 @@ public static partial class Scenes
 		return t;
 	}
 
-	// "_SCENE_Databases": GlobalObjects wired to its five databases, with the console and LoadFPS beside them.
+	// "_SCENE_Databases": GlobalObjects wired to its five databases, with the console, its orbit camera and LoadFPS.
 	static GlobalObjects Databases()
 	{
 		GameObject db = Obj("_SCENE_Databases", null, typeof(GlobalObjects), typeof(DatabaseWeapons), typeof(DatabaseModules),
@@ -52,6 +52,7 @@ public static partial class Scenes
 		g.databaseEngines = db.GetComponent<DatabaseEngines>();
 		g.databaseShips = db.GetComponent<DatabaseShips>();
 		g.console = db.GetComponent<LoadFPS>().console = db.GetComponent<CConsole>();
+		g.console.orbCamera = EngineHost.MarkPrefab(Obj("OrbitCamera", null, typeof(Camera), typeof(CMouseOrbit)));
 		return g;
 	}
 

@@ -12,7 +12,6 @@ public static partial class Scenes
 	{
 		// The databases and everything they hand out.
 		var g = Databases();
-		g.console.orbCamera = EngineHost.MarkPrefab(Obj("OrbitCamera", null, typeof(Camera), typeof(CMouseOrbit)));
 		g.ExplosionSmall = WaveEffect("ExplosionSmall", true);
 		g.ExplosionMedium = WaveEffect("ExplosionMedium", true);
 		g.ShockwaveSmall = WaveEffect("ShockwaveSmall", false);

@@ -13,7 +13,7 @@ namespace UnityEngine
 	{
 		string _name = "";
 		internal bool destroyed;
-		public string name { get { return _name; } set { _name = value; } }
+		public virtual string name { get { return _name; } set { _name = value; } }
 
 		public static bool operator ==(Object a, Object b)
 		{
@@ -148,7 +148,7 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public new string name { get { return go.name; } set { go.name = value; } }
+		public override string name { get { return go.name; } set { go.name = value; } }
 		public bool CompareTag(string t) { return go.tag == t; }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
