@@ -64,7 +64,7 @@ public static partial class Scenes
 		fit.camShake.shake = 1f;
 		fit.camShake.enabled = false;
 		fit.inMain = true;
-		fit.enabled = false; // MainMenu enables it once a slot is chosen
+		fit.enabled = false; // StartPressed and FinishScreen enable it, after a slot is chosen
 		fit.transition = lt;
 		fit.cameraPosMain = Point("CameraPosMain", 0, 3, -20);
 		fit.cameraPos1 = Point("CameraPos1", 0, 1, -10);
