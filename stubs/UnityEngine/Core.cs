@@ -48,7 +48,6 @@ namespace UnityEngine
 			for (int i = 0; i < found.Count; i++) a.SetValue(found[i], i);
 			return (Object[])a;
 		}
-		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -175,13 +174,11 @@ namespace UnityEngine
 				if (value) { EngineHost.Wake(this); } else EngineHost.Call(this, "OnDisable");
 			}
 		}
-		public bool isActiveAndEnabled { get { return enabledField && go != null && go.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started;
-		public bool useGUILayout = true;
 	}
 
 	public class Transform : Component, IEnumerable
@@ -194,7 +191,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return lp; } set { lp = value; } }
 		public Quaternion localRotation { get { return lr; } set { lr = value; } }
 		public Vector3 localScale { get { return ls; } set { ls = value; } }
-		public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
 		public Vector3 position
 		{
 			get { return parentField == null ? lp : parentField.TransformPoint(lp); }
@@ -655,7 +651,6 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { EngineHost.Print(message?.ToString() ?? "Null"); }
 		public static void LogWarning(object message) { EngineHost.Print(message?.ToString() ?? "Null"); }
-		public static void LogError(object message) { EngineHost.Print(message?.ToString() ?? "Null"); }
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}

@@ -32,7 +32,6 @@ namespace UnityEngine
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Color GetColor(string prop) => colors.TryGetValue(prop, out var c) ? c : default;
         public void SetColor(string prop, Color c) => colors[prop] = c;
-        public float GetFloat(string prop) => floats.TryGetValue(prop, out var f) ? f : 0f;
         public void SetFloat(string prop, float f) => floats[prop] = f;
     }
 
@@ -88,7 +87,6 @@ namespace UnityEngine
     public class LensFlare : Behaviour
     {
         public Color color = Color.white;
-        public float brightness = 1f;
     }
 
     public class AudioClip : Object { }
@@ -174,6 +172,5 @@ namespace UnityEngine
         public static Color color = Color.white;
         public static void DrawLine(Vector3 from, Vector3 to) { }
         public static void DrawSphere(Vector3 center, float radius) { }
-        public static void DrawWireSphere(Vector3 center, float radius) { }
     }
 }

@@ -60,7 +60,6 @@ namespace UnityEngine.UI
     public class Button : Behaviour
     {
         public ColorBlock colors = ColorBlock.defaultColorBlock;
-        public bool interactable = true;
     }
 
     public class Slider : Behaviour
@@ -83,7 +82,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData
     {
         public Vector2 position, delta;
-        public int pointerId;
     }
 }
 
