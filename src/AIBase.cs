@@ -38,7 +38,7 @@ public class AIBase: MonoBehaviour{
 	//Set the destination that the ship will fly to
 	public void SetCurrentDest(Vector3 dest)
 	{
-		currentDestination = new Vector2 (dest.x, dest.z);
+		currentDestination = new Vector3 (dest.x, 0f, dest.z);
 	}
 
 	/// <summary>
@@ -234,9 +234,9 @@ public class AIBase: MonoBehaviour{
 	//Rotates ship to match another ship rigidbody's velocity
 	public virtual void MatchVelocity(Rigidbody matchTarget)
 	{
-		// Turns toward the target's position offset by relative velocity, at most rotationSpeed
+		// Turns toward the offset to the target plus relative velocity, at most rotationSpeed
 		// degrees per second.
-		Quaternion lookQuat = Quaternion.LookRotation(matchTarget.transform.position + (matchTarget.velocity - GetComponent<Rigidbody>().velocity));
+		Quaternion lookQuat = Quaternion.LookRotation(matchTarget.transform.position - transform.position + (matchTarget.velocity - GetComponent<Rigidbody>().velocity));
 		lookQuat.z = 0;
 		lookQuat.x = 0;
 		transform.rotation = Quaternion.RotateTowards(ship.transform.rotation, lookQuat, Time.deltaTime * ship.engine.rotationSpeed);

@@ -109,11 +109,9 @@ public class AIPaths : MonoBehaviour {
 					loops++;
 					// paths ending in a missing node are dropped
 					if (testPath.path [testPath.path.Count - 1] == null) {
-						// A path ending in a destroyed node marks the other path as finished, so
-						// both are excluded once the loop has visited each pair.
-						newPathDup.finished = true;
-					} else if (newPathDup.path [newPathDup.path.Count - 1] == null) {
 						testPath.finished = true;
+					} else if (newPathDup.path [newPathDup.path.Count - 1] == null) {
+						newPathDup.finished = true;
 					} else if (newPathDup.path [newPathDup.path.Count - 1].id == testPath.path [testPath.path.Count - 1].id) {
 						// if this new path is longer, set it as complete
 						if (newPathDup.path.Count > testPath.path.Count) {

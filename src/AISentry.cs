@@ -3,8 +3,8 @@ using UnityEngine;
 public class AISentry : AIBase {
 
 	public override AIState UpdateIdle() {
-		// Attack starts once the target is beyond minFollow and ends beyond maxFollow.
-		if (targetObjectDistance > minFollow) return AIState.STATE_Attack;
+		// Attack starts once the target is within maxFollow and ends beyond it.
+		if (targetObjectDistance <= maxFollow) return AIState.STATE_Attack;
 		return AIState.STATE_Idle;
 	}
 	

@@ -71,11 +71,12 @@ public class AIShipRazorback : AIShipHostile {
 	}
 	
 	public override AIState UpdateMove() {
-		// These run before the distance check, so the ship steers and thrusts towards the target
-		// even on the update that returns Attack.
-		ship.RotateTowards(targetObjectPos);
-		ship.ThrustForward(ship.GetSpeed());
-		if (targetObjectDistance > minFollow) return AIState.STATE_Attack;
+		// On the update that returns Attack the ship steers and thrusts towards the target.
+		if (targetObjectDistance > minFollow) {
+			ship.RotateTowards(targetObjectPos);
+			ship.ThrustForward(ship.GetSpeed());
+			return AIState.STATE_Attack;
+		}
 		
 		Quaternion tempQ = ship.RotateAway(targetObjectPos);
 		// If angle to target is less than the threshhold, thrust forward

@@ -134,27 +134,32 @@ public class CConsole : MonoBehaviour {
 				break;
 			case "loadlevel":
 				if(IsANumber(varString)) {
-					Application.LoadLevel(int.Parse(varString));
+					Application.LoadLevel((int)float.Parse(varString));
 				}else Error();
 				break;
 			case "addship":
 				break;
 			case "giveexp":
 				// Integer division: "giveexp 25" grants 2.
-				player.GainExperience(int.Parse(varString) / 10, Vector3.zero);
+				if(player != null && IsANumber(varString)) {
+					player.GainExperience((int)float.Parse(varString) / 10, Vector3.zero);
+				}else Error();
 				break;
 			case "autofire":
-				player.ship.autoFire = !player.ship.autoFire;
+				if(player != null)
+					player.ship.autoFire = !player.ship.autoFire;
 				break;
 			case "give":
 				break;
 			case "gives":
 				break;
 			case "save":
-				player.SaveProfileData();
+				if(player != null)
+					player.SaveProfileData();
 				break;
 			case "load":
-				player.LoadProfileData();
+				if(player != null)
+					player.LoadProfileData();
 				break;
 			case "delete":
 				// Removes every PlayerPrefs key, not only profile data.
@@ -163,7 +168,7 @@ public class CConsole : MonoBehaviour {
 
 				//DEBUG
 			case "suicide":
-				if(player.ship != null) {
+				if(player != null && player.ship != null) {
 					player.ship.shield.shieldHealth = 0;
 					player.ship.TakeHit(500,500, Vector3.zero, player.ship);
 				}

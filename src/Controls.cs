@@ -221,7 +221,7 @@ public class Controls : MonoBehaviour
 	public void ButtonMod1Pressed()
 	{
 		// Abilities fire only once the cooldown has reached zero or below.
-		if (MP1.currentCooldown <= 0)
+		if (MP1.currentCooldown <= 0 && playerScript.ship != null)
 		{
 			playerScript.ship.ModuleAbility (MP1);
 			playMP1Ready = true;
@@ -230,7 +230,7 @@ public class Controls : MonoBehaviour
 
 	public void ButtonMod2Pressed()
 	{
-		if (MP2.currentCooldown <= 0)
+		if (MP2.currentCooldown <= 0 && playerScript.ship != null)
 		{
 			playerScript.ship.ModuleAbility (MP2);
 			playMP2Ready = true;
@@ -395,8 +395,8 @@ public class Controls : MonoBehaviour
 			}
 					
 			// Fire runs whenever the on-screen fire button is held or the pad trigger axis is
-			// non-zero; ship is not null-checked here.
-			if (fireButtonHeld || Input.GetAxis ("Joy3") != 0)
+			// non-zero, while the ship exists.
+			if ((fireButtonHeld || Input.GetAxis ("Joy3") != 0) && playerScript.ship != null)
 			{
 					playerScript.ship.Fire();
 			}
@@ -560,13 +560,13 @@ public class Controls : MonoBehaviour
 				Time.timeScale = 1.0f;
 				UIPausePanel.SetActive(false);
 				UIPauseButton.SetActive(true);
-				UIJoystick.SetActive(true);
+				UIJoystick.SetActive(useMobile && !usingPad);
 				ShowHUD();
 	}
 
 	public void ShowJoy()
 	{
-				joyStick.gameObject.SetActive(true);
+				joyStick.gameObject.SetActive(useMobile && !usingPad);
 	}
 
 	public void ShowMinimap()

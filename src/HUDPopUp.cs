@@ -27,9 +27,9 @@ public class HUDPopUp : MonoBehaviour
 		}
 
 		// Scales by dpi relative to 120; 240 dpi doubles the size. Screen.dpi can be 0, which
-		// shrinks it to nothing.
+		// keeps the prefab size.
 		float resolution = Screen.dpi;
-		float diff = resolution/120.0f;
+		float diff = resolution > 0 ? resolution/120.0f : 1.0f;
 		Vector3 tempVect = rect.localScale;
 		tempVect.x = tempVect.x*diff;
 		tempVect.y = tempVect.y*diff;

@@ -13,14 +13,15 @@ public class JoyScale : SpaceObject {
 	/// Diagonal in inches: 1920x1080 at 400 dpi gives about 2203 / 400 = 5.5.
 	/// </summary>
 	void Bums () {
-		// Screen.dpi is 0 when the platform cannot report it, which makes the size infinite.
+		// Screen.dpi is 0 when the platform cannot report it; the size is then not stored.
 		float num = Screen.dpi;
 		float width = Screen.width; //pixels
 		float height = Screen.height; //pixels
 		float thirdCoord = width * width + height * height;
 		float screenSize = Mathf.Sqrt(thirdCoord) / num; // in inches;
 		Debug.Log ("The screen is " + screenSize + " big. At dpi " + num);
-		globalObjects.screenSize = screenSize;
+		if(num > 0)
+			globalObjects.screenSize = screenSize;
 	}
 
 	// Update is called once per frame

@@ -65,6 +65,7 @@ public class JoystickRounded : MonoBehaviour
 		gui.pixelInset = defaultRect;
 		lastFingerId = -1;
 		position = Vector2.zero;
+		tempPosVec = Vector2.zero;
 	}
 
 	public bool IsFingerDown ()
@@ -147,13 +148,13 @@ public class JoystickRounded : MonoBehaviour
 					rec.y = guiTouchPos.y - guiTouchOffset.y;
 					gui.pixelInset = rec;
 					
-					if (touch.phase == TouchPhase.Ended)
+					if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
 						ResetJoystick ();
 				}
 			}
 			
-			// tempPosVec keeps its last value, so when no touch belongs to this joystick the
-			// position still reflects the last drag until all touches end.
+			// tempPosVec keeps its last value while this joystick's finger is down; a reset zeroes
+			// it.
 			position.x = tempPosVec.x / radius;
 			position.y = tempPosVec.y / radius;
 		}

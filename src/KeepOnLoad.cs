@@ -3,7 +3,7 @@ using UnityEngine;
 public class KeepOnLoad : MonoBehaviour {
 
 	/// <summary>
-	/// endtime starts at 0, so End destroys the object on the next frame.
+	/// End sets endtime to the time the fade takes to reach silence.
 	/// </summary>
 	private float endtime;
 	
@@ -18,6 +18,7 @@ public class KeepOnLoad : MonoBehaviour {
 
 	public void End () {
 		ending = true;
+		endtime = audio1.volume * 10f;
 	}
 
 	void Update () {

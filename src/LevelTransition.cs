@@ -90,7 +90,7 @@ public class LevelTransition : MonoBehaviour {
 
 	/// <summary>
 	/// Only a fade to black with a level name queues a load; a second load request is ignored while
-	/// alreadyLoading is set.
+	/// alreadyLoading is set. A fade to black with no name only darkens the screen.
 	/// </summary>
 	public void FadeToBlack(bool fade, string levelString, float time)
 	{
@@ -109,6 +109,7 @@ public class LevelTransition : MonoBehaviour {
 					background.CrossFadeAlpha(1f, time, false);
 				}
 			}
+			else background.CrossFadeAlpha(1f, time, false);
 		}
 		else //this fade is in reverse
 		{	

@@ -38,14 +38,14 @@ public class Missile : MonoBehaviour {
 		if(target != null){
 			// Leads the target by one second of its velocity.
 			RotateTowards(target.transform.position + targetRB.velocity);
-			// Both timers run only while a target exists.
-			collideDelay -= Time.deltaTime;
-			
-			deathTimer -= Time.deltaTime;
-			if(deathTimer <= 0){
-				Instantiate(go.ExplosionMedium, gameObject.transform.position, gameObject.transform.rotation);
-				Destroy(gameObject);
-			}
+		}
+		// Both timers run whether or not the target still exists.
+		collideDelay -= Time.deltaTime;
+		
+		deathTimer -= Time.deltaTime;
+		if(deathTimer <= 0){
+			Instantiate(go.ExplosionMedium, gameObject.transform.position, gameObject.transform.rotation);
+			Destroy(gameObject);
 		}
 		
 		// The missile explodes when its launcher is gone.

@@ -265,7 +265,7 @@ public class Player : MonoBehaviour {
 		{
 			lerpSpeed = targetingLerpSpeed;
 
-			if(lerpSpeed > targetingLerpSpeed)
+			if(targetLerpSpeed > targetingLerpSpeed)
 			{
 				targetLerpSpeed = targetingLerpSpeed;
 			}
@@ -337,8 +337,8 @@ public class Player : MonoBehaviour {
 				ship.ThrustForward(ship.GetAcceleration());
 				
 				shipSource.clip = shipThrust;
-				if(shipSource.enabled)
-					shipSource.PlayOneShot(shipThrust);
+				if(shipSource.enabled && !shipSource.isPlaying)
+					shipSource.Play();
 			}
 			if(thrusterBackward)
 			{

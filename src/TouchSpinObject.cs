@@ -54,7 +54,8 @@ public class TouchSpinObject : MonoBehaviour
                     break;
 
                 case TouchPhase.Ended:
-                    // Lifting the finger disarms rotation until the next press on it.
+                case TouchPhase.Canceled:
+                    // Lifting the finger, or a cancelled touch, disarms rotation until the next press on it.
                     CanRotate = false;
                     break;
             }

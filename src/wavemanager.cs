@@ -124,7 +124,7 @@ public class WaveManager : SpaceObject
 					// "Wave10".
 					if(currentWaveTemp<10){
 						waveValue = "0"+currentWaveTemp;
-					}
+					}else waveValue = ""+currentWaveTemp;
 					// The key is the saved slot + currentShip + "HighestWave"; a missing key reads 0,
 					// so the first win always records.
 					int currentHighestWave = PlayerPrefs.GetInt(PlayerPrefs.GetInt("CurrentSlot")+""+globalObjects.playerControls.playerScript.currentShip+"HighestWave");

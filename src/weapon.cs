@@ -58,7 +58,8 @@ public class Weapon
 				if(parentShip.GetComponent<Rigidbody>() != null){
 					newProjectile.GetComponent<Rigidbody>().velocity = parentShip.GetComponent<Rigidbody>().velocity;
 				}
-				newProjectile.transform.parent = owner.globalObjects.SCENE_ObjectsDynamic.transform;
+				if(owner != null)
+					newProjectile.transform.parent = owner.globalObjects.SCENE_ObjectsDynamic.transform;
 				if(parentShip.GetComponent<AudioSource>() != null && parentShip.GetComponent<AudioSource>().enabled == true){
 					parentShip.GetComponent<AudioSource>().PlayOneShot(fireSound);
 				}
@@ -70,8 +71,12 @@ public class Weapon
 				}
 				
 				Projectile newProjectileScript = newProjectile.AddComponent<Projectile>();
-				// Speed and damage go through the owner so its fitted modules can change them.
-				newProjectileScript.Init(fireRotation, owner.GetProjSpeed(this), owner.GetProjHullDamage(this), owner.GetProjShieldDamage(this), this.projectileLifetime, owner);
+				// Speed and damage go through the owner so its fitted modules can change them; with
+				// no owner the weapon's own values are used.
+				if(owner != null)
+					newProjectileScript.Init(fireRotation, owner.GetProjSpeed(this), owner.GetProjHullDamage(this), owner.GetProjShieldDamage(this), this.projectileLifetime, owner);
+				else
+					newProjectileScript.Init(fireRotation, projectileSpeed, projectileHullDamage, projectileShieldDamage, this.projectileLifetime, owner);
 				return true;
 			}
 			return false;

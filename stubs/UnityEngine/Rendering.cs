@@ -89,14 +89,16 @@ namespace UnityEngine
         public Color color = Color.white;
     }
 
-    public class AudioClip : Object { }
+    public class AudioClip : Object { public float length = 1f; }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public float volume = 1f, pitch = 1f;
         public bool loop;
-        public bool isPlaying { get; private set; }
+        // A clip started with Play sounds for its length in game time, or until Stop if it loops.
+        bool playing; float started;
+        public bool isPlaying => playing && (loop || Time.time < started + clip.length);
         // Every clip started here (Play and PlayOneShot), oldest first.
         [NonSerialized] public List<AudioClip> played = new List<AudioClip>();
         [NonSerialized] public AudioClip lastPlayed;
@@ -107,8 +109,8 @@ namespace UnityEngine
             played.Add(c); lastPlayed = c;
             return true;
         }
-        public void Play() { if (Begin(clip)) isPlaying = true; }
-        public void Stop() => isPlaying = false;
+        public void Play() { if (Begin(clip)) { playing = true; started = Time.time; } }
+        public void Stop() => playing = false;
         public void PlayOneShot(AudioClip c, float volumeScale = 1f) => Begin(c);
     }
 

@@ -55,7 +55,7 @@ public class AITests : GameTest
 	[InlineData(2, typeof(AIShipSwarmer), "Travel 70 Travel, Travel 50 Follow, Follow 40 Follow, Follow 20 Attack, Attack 5 Move, Attack 20 Attack, Attack 40 Follow, Move 5 Move, Move 20 Attack")]
 	[InlineData(3, typeof(AIShipSpinner), "Follow 20 Attack, Attack 5 Move, Attack 20 Attack, Move 5 Special, Move 10 Move, Move 12 Attack")]
 	[InlineData(4, typeof(AIShipRazorback), "Follow 20 Attack, Attack 28 Attack, Attack 5 Move, Move 5 Move, Move 20 Attack, Attack 40 Follow")]
-	[InlineData(5, typeof(AISentry), "Idle 5 Idle, Idle 20 Attack, Attack 5 Attack, Attack 50 Attack, Attack 70 Idle")]
+	[InlineData(5, typeof(AISentry), "Idle 5 Attack, Idle 70 Idle, Attack 5 Attack, Attack 50 Attack, Attack 70 Idle")]
 	public void EachAIChangesStateAtItsDistances(int wave, Type kind, string steps)
 	{
 		AIBase b = Alone(wave, kind);
@@ -152,11 +152,29 @@ public class AITests : GameTest
 		Assert.InRange(launches[2] - 2 * launches[1], 58, 63);
 	}
 
-	// A missile turns to its target and explodes on it; a faction-0 shot or the loss of its launcher ends it early.
+	// Too close, the razorback turns away from its target without thrusting at it.
+	[Fact]
+	public void RazorbackBacksOffWithoutThrustingAtItsTarget()
+	{
+		AIBase b = Alone(4, typeof(AIShipRazorback));
+		b.enabled = false;
+		b.transform.position = Me.transform.position + new Vector3(5f, 0f, 0f);
+		b.transform.rotation = Quaternion.LookRotation(Vector3.left);
+		b.GetComponent<Rigidbody>().velocity = Vector3.zero;
+		b.State = S.STATE_Move;
+		b.targetObject = Me;
+		b.FixedUpdate();
+		Run(1);
+		Assert.True(b.State == S.STATE_Move && b.GetComponent<Rigidbody>().velocity.x >= 0f);
+	}
+
+	// A missile turns to its target and explodes on it; a faction-0 shot or the loss of its launcher ends it early,
+	// and with its target gone it expires after 5 s.
 	[Theory]
 	[InlineData("ship", 30f)]
 	[InlineData("shot", 0f)]
 	[InlineData("launcher gone", 0f)]
+	[InlineData("target gone", 0f)]
 	public void MissileHomesAndExplodes(string end, float shieldLoss)
 	{
 		var r = (AIShipRazorback)Alone(4, typeof(AIShipRazorback));
@@ -165,14 +183,16 @@ public class AITests : GameTest
 		r.transform.position = me.transform.position + new Vector3(0f, 0f, 60f);
 		float shield = me.shield.shieldHealth;
 		var m = (GameObject)Object.Instantiate(r.missilePrefab, me.transform.position + new Vector3(30f, 0f, 0f), Quaternion.Euler(0f, -45f, 0f));
-		m.GetComponent<Missile>().Init(me.gameObject, r.ship);
+		GameObject aim = end == "target gone" ? Scenes.Obj("Decoy", null, typeof(Rigidbody)) : me.gameObject;
+		m.GetComponent<Missile>().Init(aim, r.ship);
+		if (end == "target gone") Object.Destroy(aim);
 		if (end == "shot")
 		{
 			var p = (GameObject)Object.Instantiate(me.globalObjects.Proj_RookieLaser, m.transform.position, Quaternion.identity);
 			p.AddComponent<Projectile>().Init(Quaternion.identity, 0f, 10f, 10f, 1f, me);
 		}
 		if (end == "launcher gone") Object.Destroy(r.gameObject);
-		for (int i = 0; i < 300 && m; i++) Run(1);
+		for (int i = 0; i < 400 && m; i++) Run(1);
 		Assert.True(!m && Find("ExplosionMedium(Clone)"));
 		Assert.Equal(shieldLoss, shield - me.shield.shieldHealth, 3);
 		Assert.Equal(0, EngineHost.ExceptionCount);

@@ -81,8 +81,9 @@ public class DevAreaTests : GameTest
 		Assert.True(r.position == new Vector2(0.4f, 0.2f));
 		Do("touch 0 228 144 moved", "run 1");
 		Assert.True(r.position == new Vector2(1f, 0f) && r.gui.pixelInset.x == 118f);
-		Do("touch 0 228 144 ended", "run 2");
+		Do("touch 1 600 400 began", "touch 0 228 144 ended", "run 2");
 		Assert.True(r.position == Vector2.zero && r.gui.pixelInset.x == 88f && !r.IsFingerDown());
+		Do("touch 1 600 400 ended", "run 1");
 		Assert.Equal(68f, Get<GUITexture>("TouchStickDeco").pixelInset.x);
 
 		Transform c = Find("ControlTest").transform, t = Find("Turret").transform;

@@ -304,6 +304,8 @@ public class MenuTests : GameTest
 		Do("load 000_Fitting");
 		Assert.True(music && Find("Music") == music);
 		Do("send Music End", "run 1");
+		Assert.True(music && music.GetComponent<AudioSource>().volume < 1f);
+		Do("run 600");
 		Assert.True(music == null);
 	}
 }

@@ -57,12 +57,14 @@ public class WaveTests : GameTest
 	[Fact]
 	public void KeysMouseAndButtonFlyAndFire()
 	{
-		Ship s = Wave().ship;
+		Player p = Wave();
+		Ship s = p.ship;
 		Point(s.transform.position + new Vector3(20f, 0f, 0f));
 		Run(30);
 		Assert.True(s.transform.forward.x > 0.99f);
 		Do("key W down", "run 30");
 		Assert.True(Velocity(s).x > 20f);
+		Assert.Single(p.shipSource.played);
 		Assert.InRange(Camera.main.transform.position.x - s.transform.position.x, -3f, 3f);
 		Do("key W up", "key S down", "run 60");
 		Assert.True(Velocity(s).x < -10f);
@@ -247,9 +249,12 @@ public class WaveTests : GameTest
 		Assert.True(Find("PausePanel") && !Find("PauseButton") && !Find("Joystick") && !Find("MinimapCamera"));
 		Do("send MainCamera PausedPressed", "run 1");
 		Assert.Equal(1f, Time.timeScale);
-		Assert.True(!Find("PausePanel") && Find("PauseButton"));
+		Assert.True(!Find("PausePanel") && Find("PauseButton") && !Find("Joystick"));
 		Do("send MainCamera PausedPressed", "send Player SelfDestruct", "run 1");
 		Assert.True(p.ship == null && Time.timeScale == 1f && Shows("Wave 1 Failed!"));
+		// With the ship gone, held fire and a module key do nothing.
+		Do("send MainCamera ButtonFire", "key D down", "key D up", "run 2");
+		Assert.True(Shots().Length == 0 && !Shows("None!"));
 		Do("send MainCamera ButtonFitting", "run 1");
 		Assert.Equal("000_Fitting", Application.loadedLevelName);
 	}
