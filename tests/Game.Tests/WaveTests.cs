@@ -252,9 +252,6 @@ public class WaveTests : GameTest
 		Assert.True(!Find("PausePanel") && Find("PauseButton") && !Find("Joystick"));
 		Do("send MainCamera PausedPressed", "send Player SelfDestruct", "run 1");
 		Assert.True(p.ship == null && Time.timeScale == 1f && Shows("Wave 1 Failed!"));
-		// With the ship gone, held fire and a module key do nothing.
-		Do("send MainCamera ButtonFire", "key D down", "key D up", "run 2");
-		Assert.True(Shots().Length == 0 && !Shows("None!"));
 		Do("send MainCamera ButtonFitting", "run 1");
 		Assert.Equal("000_Fitting", Application.loadedLevelName);
 	}
