@@ -55,7 +55,7 @@ public class TouchSpinObject : MonoBehaviour
 
                 case TouchPhase.Ended:
                 case TouchPhase.Canceled:
-                    // Lifting the finger, or a cancelled touch, disarms rotation until the next press on it.
+                    // Lifting or cancelling the touch disarms rotation until the next press on it.
                     CanRotate = false;
                     break;
             }
