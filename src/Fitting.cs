@@ -141,10 +141,10 @@ public class Fitting : MonoBehaviour {
 			int expNeeded = leveling.ExperienceNeeded(Level);
 			// The slider spans from the previous level's threshold to the next one, so it shows
 			// progress within the current level.
-			int prevLevel = leveling.ExperienceNeeded(Level -1);
+			int prevLevelExp = leveling.ExperienceNeeded(Level -1);
 
 			shipExp.text = Exp.ToString() + " / " + expNeeded;
-			expSlider.minValue = prevLevel;
+			expSlider.minValue = prevLevelExp;
 			expSlider.maxValue = expNeeded;
 			expSlider.value = Exp;
 

@@ -236,31 +236,31 @@ public class FittingTree : MonoBehaviour {
 			Vector2 targetPos = new Vector2(firstTarget, 0f);
 
 			for (int i = 0; i < numButtons; i++) {
-				Weapon lowestLevel = null;
+				Weapon lowestItem = null;
 				// Selection sort by unlock level. An item at level 11 or above is never picked, so
-				// lowestLevel stays null and the next line throws.
+				// lowestItem stays null and the next line throws.
 				int lowestUnlockLevel = 11;
 				foreach (Weapon temp in tempList) {
 					if (temp.level < lowestUnlockLevel) {
-						lowestLevel = temp;
+						lowestItem = temp;
 						lowestUnlockLevel = temp.level;
 					}
 				}
 				// Removing the pick keeps it from being chosen again; ties keep dictionary order.
-				tempList.Remove(lowestLevel);
+				tempList.Remove(lowestItem);
 				
 				newfittybutton = Instantiate(fittingButtonPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 				nbutton = newfittybutton.GetComponent<FittingTreeButton>();
 				newfittybutton.transform.SetParent(parentdummy);
 
 				bool isEquipped = false;
-				if (fittedWeap == lowestLevel.weaponID) {
+				if (fittedWeap == lowestItem.weaponID) {
 					isEquipped = true;
 					// Fills the info panel with the fitted item, as unlocked.
 					ShowInfo ("Weapon", fittedWeap, 0, false);
 				}
 
-				nbutton.SetButton(targetPos, Vector2.zero, lowestLevel.level, lowestLevel.weaponID, isEquipped, this, "Weapon", templateRect);
+				nbutton.SetButton(targetPos, Vector2.zero, lowestItem.level, lowestItem.weaponID, isEquipped, this, "Weapon", templateRect);
 				targetPos.x += buttonOffset;
 				
 				buttonsWeaps.Add (nbutton);
@@ -282,9 +282,9 @@ public class FittingTree : MonoBehaviour {
 			// Unlike ShowWeaps, this resets the info panel before the equipped item overwrites it.
 			DefaultInfo();
 
-			foreach (Shield weap in globalObjects.databaseShields.shieldList.Values) {
-				if (weap.shipId == currentShip) {
-					tempList.Add(weap);
+			foreach (Shield shield in globalObjects.databaseShields.shieldList.Values) {
+				if (shield.shipId == currentShip) {
+					tempList.Add(shield);
 				}
 			}
 			numButtons = tempList.Count;
@@ -293,27 +293,27 @@ public class FittingTree : MonoBehaviour {
 			Vector2 targetPos = new Vector2(firstTarget, 0f);
 
 			for (int i = 0; i < numButtons; i++) {
-				Shield lowestLevel = null;
+				Shield lowestItem = null;
 				int lowestUnlockLevel = 11;
 				foreach (Shield temp in tempList) {
 					if (temp.level < lowestUnlockLevel) {
-						lowestLevel = temp;
+						lowestItem = temp;
 						lowestUnlockLevel = temp.level;
 					}
 				}
-				tempList.Remove(lowestLevel);
+				tempList.Remove(lowestItem);
 				
 				newfittybutton = Instantiate(fittingButtonPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 				nbutton = newfittybutton.GetComponent<FittingTreeButton>();
 				newfittybutton.transform.SetParent(parentdummy);
 				
 				bool isEquipped = false;
-				if (fittedShield == lowestLevel.shieldID) {
+				if (fittedShield == lowestItem.shieldID) {
 					isEquipped = true;
 					ShowInfo ("Shield", fittedShield, 0, false);
 				}
 				
-				nbutton.SetButton(targetPos, Vector2.zero, lowestLevel.level, lowestLevel.shieldID, isEquipped, this, "Shield",templateRect);
+				nbutton.SetButton(targetPos, Vector2.zero, lowestItem.level, lowestItem.shieldID, isEquipped, this, "Shield",templateRect);
 				targetPos.x += buttonOffset;
 				
 				buttonsShields.Add (nbutton);
@@ -336,9 +336,9 @@ public class FittingTree : MonoBehaviour {
 
 			// Both module slots draw from the same module list, so one module can be fitted in
 			// both.
-			foreach (Module weap in globalObjects.databaseModules.moduleList.Values) {
-				if (weap.shipId == currentShip) {
-					tempList.Add(weap);
+			foreach (Module module in globalObjects.databaseModules.moduleList.Values) {
+				if (module.shipId == currentShip) {
+					tempList.Add(module);
 				}
 			}
 			numButtons = tempList.Count;
@@ -347,27 +347,27 @@ public class FittingTree : MonoBehaviour {
 			Vector2 targetPos = new Vector2(firstTarget, 0f);
 
 			for (int i = 0; i < numButtons; i++) {
-				Module lowestLevel = null;
+				Module lowestItem = null;
 				int lowestUnlockLevel = 11;
 				foreach (Module temp in tempList) {
 					if (temp.level < lowestUnlockLevel) {
-						lowestLevel = temp;
+						lowestItem = temp;
 						lowestUnlockLevel = temp.level;
 					}
 				}
-				tempList.Remove(lowestLevel);
+				tempList.Remove(lowestItem);
 				
 				newfittybutton = Instantiate(fittingButtonPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 				nbutton = newfittybutton.GetComponent<FittingTreeButton>();
 				newfittybutton.transform.SetParent(parentdummy);
 				
 				bool isEquipped = false;
-				if (fittedMod1 == lowestLevel.moduleID) {
+				if (fittedMod1 == lowestItem.moduleID) {
 					isEquipped = true;
 					ShowInfo ("Module1", fittedMod1, 0, false);
 				}
 				
-				nbutton.SetButton(targetPos, Vector2.zero, lowestLevel.level, lowestLevel.moduleID, isEquipped, this, "Module1",templateRect);
+				nbutton.SetButton(targetPos, Vector2.zero, lowestItem.level, lowestItem.moduleID, isEquipped, this, "Module1",templateRect);
 				targetPos.x += buttonOffset;
 				
 				buttonsModules1.Add (nbutton);
@@ -388,9 +388,9 @@ public class FittingTree : MonoBehaviour {
 			HideModules1();
 			DefaultInfo();
 			
-			foreach (Module weap in globalObjects.databaseModules.moduleList.Values) {
-				if (weap.shipId == currentShip) {
-					tempList.Add(weap);
+			foreach (Module module in globalObjects.databaseModules.moduleList.Values) {
+				if (module.shipId == currentShip) {
+					tempList.Add(module);
 				}
 			}
 			numButtons = tempList.Count;
@@ -399,27 +399,27 @@ public class FittingTree : MonoBehaviour {
 			Vector2 targetPos = new Vector2(firstTarget, 0f);
 			
 			for (int i = 0; i < numButtons; i++) {
-				Module lowestLevel = null;
+				Module lowestItem = null;
 				int lowestUnlockLevel = 11;
 				foreach (Module temp in tempList) {
 					if (temp.level < lowestUnlockLevel) {
-						lowestLevel = temp;
+						lowestItem = temp;
 						lowestUnlockLevel = temp.level;
 					}
 				}
-				tempList.Remove(lowestLevel);
+				tempList.Remove(lowestItem);
 				
 				newfittybutton = Instantiate(fittingButtonPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 				nbutton = newfittybutton.GetComponent<FittingTreeButton>();
 				newfittybutton.transform.SetParent(parentdummy);
 				
 				bool isEquipped = false;
-				if (fittedMod2 == lowestLevel.moduleID) {
+				if (fittedMod2 == lowestItem.moduleID) {
 					isEquipped = true;
 					ShowInfo ("Module2", fittedMod2, 0, false);
 				}
 				
-				nbutton.SetButton(targetPos, Vector2.zero, lowestLevel.level, lowestLevel.moduleID, isEquipped, this, "Module2",templateRect);
+				nbutton.SetButton(targetPos, Vector2.zero, lowestItem.level, lowestItem.moduleID, isEquipped, this, "Module2",templateRect);
 				targetPos.x += buttonOffset;
 				
 				buttonsModules2.Add (nbutton);
@@ -447,11 +447,11 @@ public class FittingTree : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// When high is true the item is still locked: the panel shows its unlock level in place of its
+	/// When tooHigh is true the item is still locked: the panel shows its unlock level in place of its
 	/// description and a black icon.
 	/// </summary>
-	public void ShowInfo (string type, int id, int level, bool high) {
-		if (high) {
+	public void ShowInfo (string type, int id, int level, bool tooHigh) {
+		if (tooHigh) {
 			if (type == "Module1") {
 				infoType.text = "Module 1";
 			} else if (type == "Module2") {
@@ -490,7 +490,6 @@ public class FittingTree : MonoBehaviour {
 	/// Types other than the four slot names give an empty string.
 	/// </summary>
 	private string GetInfo (string type, int id) {
-		string outputString = string.Empty;
 		if (type == "Weapon") {
 			return globalObjects.databaseWeapons.GetWeapon(id).weaponDesc;
 		} else if (type == "Shield") {
@@ -498,10 +497,9 @@ public class FittingTree : MonoBehaviour {
 		} else if (type == "Module1" || type == "Module2") {
 			return globalObjects.databaseModules.GetModule(id).abilityDescription;
 		}
-		return outputString;
+		return string.Empty;
 	}
 	private string GetName (string type, int id) {
-		string outputString = string.Empty;
 		if (type == "Weapon") {
 			return globalObjects.databaseWeapons.GetWeapon(id).weaponName;
 		} else if (type == "Shield") {
@@ -509,6 +507,6 @@ public class FittingTree : MonoBehaviour {
 		} else if (type == "Module1" || type == "Module2") {
 			return globalObjects.databaseModules.GetModule(id).moduleName;
 		}
-		return outputString;
+		return string.Empty;
 	}
 }

@@ -35,12 +35,12 @@ public class FittingTreeButton : MonoBehaviour {
 	
 	}
 
-	public void SetButton (Vector2 tpos, Vector2 epos, int lvl, int id, bool equip, FittingTree ftree, string typ, RectTransform templa) {
+	public void SetButton (Vector2 tpos, Vector2 epos, int lvl, int id, bool equip, FittingTree ftree, string typ, RectTransform template) {
 		targetPos = tpos;
 		reckt.anchoredPosition = epos;
 		// The scale is copied from the template because a freshly parented instance keeps its own
 		// scale.
-		reckt.localScale = templa.localScale;
+		reckt.localScale = template.localScale;
 		endPos = epos;
 		level = lvl;
 		itemId = id;

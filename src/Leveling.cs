@@ -13,7 +13,6 @@ public class Leveling
     {
         float levelTemp = level;
         float e = (level1exp * Mathf.Pow(expScaling, (levelTemp))) + (level1exp * Mathf.Pow(expScaling, (levelTemp - 1)) / 2);
-        e = Mathf.FloorToInt(e);
         return Mathf.FloorToInt(e);
     }
 }

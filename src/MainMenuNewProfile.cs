@@ -23,12 +23,12 @@ public class MainMenuNewProfile : MonoBehaviour {
 		
 		//whats in the hangar, type of ship, health percentage, four fittings
 		string cCargo = "1,100,100"; //Cargo Id, Cargo Quantity, cargo action on ship at last exit
-		string s1 = "s" + starterShip.shipID + "/" + starterShip.health + "/" + starterShip.defaultFittingWeap + "/" + starterShip.defaultFittingMod + "/" + starterShip.defaultFittingShield + "/" + starterShip.defaultFittingEngine + "/" + cCargo;
+		string starterHangar = "s" + starterShip.shipID + "/" + starterShip.health + "/" + starterShip.defaultFittingWeap + "/" + starterShip.defaultFittingMod + "/" + starterShip.defaultFittingShield + "/" + starterShip.defaultFittingEngine + "/" + cCargo;
 
 
 		//Create player profile
 		PlayerPrefs.SetString(slot + "ProfileName", profileName);
-		PlayerPrefs.SetString(slot + "Ships", s1);
+		PlayerPrefs.SetString(slot + "Ships", starterHangar);
 		PlayerPrefs.SetInt(slot + "LastShipId", 0);
 		PlayerPrefs.SetString(slot + "CargoItemStorage", "");
 		PlayerPrefs.SetString(slot + "CargoActiveShip", "");

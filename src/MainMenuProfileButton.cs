@@ -37,9 +37,7 @@ public class MainMenuProfileButton : MonoBehaviour
 	}
 	
 	public string LoadName(int slot){
-		string tempName = PlayerPrefs.GetString(slot+"ProfileName", "none");
-		
-		return tempName;
+		return PlayerPrefs.GetString(slot+"ProfileName", "none");
 	}
 	
 	// Update is called once per frame

@@ -13,7 +13,6 @@ public class DatabaseIcons : MonoBehaviour
 	/// module slots share one list.
 	/// </summary>
 	public Sprite GetIcon(string type, int id){
-		Sprite tempIcon = defaultIcon;
 		if(type == "Weapon"){
 			if(weaponIcons.Count-1 >= id && weaponIcons[id] != null){
 				return weaponIcons[id];
@@ -27,6 +26,6 @@ public class DatabaseIcons : MonoBehaviour
 				return moduleIcons[id];
 			}
 		}
-		return tempIcon;
+		return defaultIcon;
 	}
 }
