@@ -20,7 +20,7 @@ public class Missile : MonoBehaviour {
 	
 	bool initted = false;
 	
-	GlobalObjects go;
+	GlobalObjects globalObjects;
 	
 	/// <summary>
 	/// Call right after Instantiate. targetgo needs a Rigidbody, because Update reads its velocity.
@@ -31,7 +31,7 @@ public class Missile : MonoBehaviour {
 		initted = true;
 		targetRB = targetgo.GetComponent<Rigidbody>();
 		
-		go = spawner.globalObjects;
+		globalObjects = spawner.globalObjects;
 	}
 	
 	void Update () {
@@ -44,13 +44,13 @@ public class Missile : MonoBehaviour {
 		
 		deathTimer -= Time.deltaTime;
 		if(deathTimer <= 0){
-			Instantiate(go.ExplosionMedium, gameObject.transform.position, gameObject.transform.rotation);
+			Instantiate(globalObjects.ExplosionMedium, gameObject.transform.position, gameObject.transform.rotation);
 			Destroy(gameObject);
 		}
 		
 		// The missile explodes when its launcher is gone.
 		if(spawner == null){
-			Instantiate(go.ExplosionMedium, gameObject.transform.position, gameObject.transform.rotation);
+			Instantiate(globalObjects.ExplosionMedium, gameObject.transform.position, gameObject.transform.rotation);
 			Destroy(gameObject);
 		}
 	}
@@ -58,7 +58,7 @@ public class Missile : MonoBehaviour {
 	void FixedUpdate () {
 		
 		// Constant thrust along local forward; CheckLimits caps the result.
-		RB.AddRelativeForce(new Vector3(0,0,1) * missileAccel);
+		RB.AddRelativeForce(Vector3.forward * missileAccel);
 		CheckLimits();		
 	}
 	
@@ -83,7 +83,7 @@ public class Missile : MonoBehaviour {
 			
 			// Projectiles fired by a faction-0 owner shoot the missile down.
 			if(collision.gameObject.tag == "Projectile" && collision.gameObject.GetComponent<Projectile>().owner.faction == 0){
-				Instantiate(go.ExplosionMedium, gameObject.transform.position, gameObject.transform.rotation);
+				Instantiate(globalObjects.ExplosionMedium, gameObject.transform.position, gameObject.transform.rotation);
 				Destroy(gameObject);
 			}
 		
@@ -91,7 +91,7 @@ public class Missile : MonoBehaviour {
 				// Ignores its own launcher for the first second (collideDelay 1).
 				if (collision.gameObject == spawner.gameObject && collideDelay > 0) return;
 				
-				Instantiate(go.ExplosionMedium, gameObject.transform.position, gameObject.transform.rotation);
+				Instantiate(globalObjects.ExplosionMedium, gameObject.transform.position, gameObject.transform.rotation);
 				Destroy(gameObject);
 				
 				// Destroy takes effect at the end of the frame, so the hit below still lands.

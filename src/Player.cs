@@ -37,7 +37,7 @@ public class Player : MonoBehaviour {
 	public AudioClip shipThrust;
 
 	public Vector3 rotatePos; //lerps ship relative to this pos
-	private Vector3 lastRotation;
+	private Vector3 lastRotatePos;
 
 	public GlobalObjects globalObjects;
 
@@ -209,8 +209,7 @@ public class Player : MonoBehaviour {
 		// Same curve as Leveling.ExperienceNeeded; the result is also cached in expneeded for
 		// display.
 		float e = (level1exp * Mathf.Pow(expScaling, (levelTemp))) + (level1exp * Mathf.Pow(expScaling, (levelTemp - 1))/2);
-		int r = Mathf.FloorToInt(e);
-		expneeded = r;
+		expneeded = Mathf.FloorToInt(e);
 		return Mathf.FloorToInt(e);
 	}
 
@@ -310,7 +309,7 @@ public class Player : MonoBehaviour {
 		{
 			// Rotates only when a target exists or rotatePos has moved, which avoids re-lerping
 			// toward an unchanged point.
-			if(target != null || rotatePos != lastRotation)
+			if(target != null || rotatePos != lastRotatePos)
 			{
 				// LookRotation with a zero vector is invalid, so equal positions are skipped.
 				if(rotatePos != ship.transform.position)
@@ -326,7 +325,7 @@ public class Player : MonoBehaviour {
 					ship.transform.rotation = Quaternion.Lerp(ship.transform.rotation, rotation, lerpSpeed * Time.deltaTime);
 				}
 
-				lastRotation = rotatePos;
+				lastRotatePos = rotatePos;
 			}
 
 			Vector3 localAngularVelocity = ship.transform.InverseTransformDirection(ship.GetComponent<Rigidbody>().angularVelocity);

@@ -8,7 +8,7 @@ public class Projectile : MonoBehaviour {
 
 	private float lifetime = 1f;
 
-	private Rigidbody rgid;
+	private Rigidbody rb;
 	private ParticleSystem PS;
 
 	public Ship owner;
@@ -19,13 +19,13 @@ public class Projectile : MonoBehaviour {
 	/// startVelocity is applied as a single force along local z, so the resulting speed depends on
 	/// mass. The object is destroyed after startLifetime seconds.
 	/// </summary>
-	public virtual void Init(Quaternion startRot, float startVelocity, float startDamage, float startsldDmg, float startLifetime, Ship shipowner)
+	public virtual void Init(Quaternion startRot, float startVelocity, float startHullDamage, float startShieldDamage, float startLifetime, Ship shipowner)
 	{
 		owner = shipowner;
-		rgid = GetComponent<Rigidbody>();
-		rgid.AddRelativeForce(new Vector3(0, 0, startVelocity));
-		hullDamage = startDamage;
-		shieldDmg = startsldDmg;
+		rb = GetComponent<Rigidbody>();
+		rb.AddRelativeForce(new Vector3(0, 0, startVelocity));
+		hullDamage = startHullDamage;
+		shieldDmg = startShieldDamage;
 		lifetime = startLifetime;
 
 		Destroy(gameObject, lifetime);
@@ -35,7 +35,7 @@ public class Projectile : MonoBehaviour {
 	{
 		if(setRot)
 		{
-			transform.LookAt(transform.position + rgid.velocity);
+			transform.LookAt(transform.position + rb.velocity);
 			setRot = false;
 		}
 	}
@@ -62,7 +62,7 @@ public class Projectile : MonoBehaviour {
 		}
 		// Stops the projectile and hides its trail while the particles play, then removes it 0.2 s
 		// later.
-		rgid.velocity = Vector3.zero;
+		rb.velocity = Vector3.zero;
 		GetComponent<TrailRenderer>().enabled = false;
 		Destroy (gameObject, 0.2f);
 	}

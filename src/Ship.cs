@@ -38,7 +38,7 @@ public class Ship : SpaceObject
 	public float scanRange = 50f;				 //Used by ai to spot and engage the player
 	public int shipID;
 
-	private int i;
+	private int thrusterFrames;
 
 	public int level = 1;                 // --- level does not relay to shop upgrades, these modify mainly the shields and health ---
 	public float modifierAcceleration;
@@ -152,14 +152,14 @@ public class Ship : SpaceObject
 
 		// Main thrusters are switched off every fourth frame, so they stay lit only while
 		// ThrustForward keeps calling toggleParticleThrusters(true).
-		if (i == 3)
+		if (thrusterFrames == 3)
 		{
 			toggleParticleThrusters(false, 0);
-			i = 0;
+			thrusterFrames = 0;
 		}
 		else
 		{
-			i++;
+			thrusterFrames++;
 		}
 
 	}
@@ -363,7 +363,7 @@ public class Ship : SpaceObject
 		{
 			if (engineOn == true)
 			{
-				RB.AddRelativeForce(new Vector3(0.0f, 0.0f, 1.0f) * acceleration);
+				RB.AddRelativeForce(Vector3.forward * acceleration);
 				toggleParticleThrusters(true, acceleration);
 			}
 		}
@@ -375,7 +375,7 @@ public class Ship : SpaceObject
 		{
 			if (engineOn == true)
 			{
-				RB.AddRelativeForce(new Vector3(0.0f, 0.0f, -1.0f) * acceleration);
+				RB.AddRelativeForce(Vector3.back * acceleration);
 			}
 		}
 	}
@@ -505,13 +505,13 @@ public class Ship : SpaceObject
 			}
 		}
 
-		float tAmount = 0;
+		float damageTaken = 0;
 		// Shield absorbs the whole hit while any shield remains, even if the damage exceeds it;
 		// hull damage applies only once the shield is at zero or below.
 		if (shield.shieldHealth > 0)
 		{
 			shield.shieldHealth -= shielddmg;
-			tAmount = shielddmg;
+			damageTaken = shielddmg;
 			shield.Hit();
 		}
 		else
@@ -526,7 +526,7 @@ public class Ship : SpaceObject
 				globalObjects.playerControls.cameraShake.shake = 0.3f;
 			}
 			health -= hulldamage;
-			tAmount = hulldamage;
+			damageTaken = hulldamage;
 		}
 
 		if (health <= 0)
@@ -580,7 +580,7 @@ public class Ship : SpaceObject
 					segment.meshObject.AddComponent<Rigidbody>();
 					segment.meshObject.GetComponent<Rigidbody>().useGravity = false;
 					segment.meshObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionY;
-					segment.meshObject.GetComponent<Rigidbody>().AddExplosionForce(tAmount * 40, hitLocation, 3f);
+					segment.meshObject.GetComponent<Rigidbody>().AddExplosionForce(damageTaken * 40, hitLocation, 3f);
 					segment.meshObject.transform.parent = globalObjects.SCENE_Debris.transform;
 					segment.meshObject.tag = "Debris";
 					DebrisHull debris;
@@ -591,17 +591,17 @@ public class Ship : SpaceObject
 						if (Random.Range(0, 3) > 1)
 						{
 							segment.meshObject.transform.GetChild(0).GetComponent<ParticleSystem>().enableEmission = false;
-							debris = segment.meshObject.AddComponent<DebrisHull>() as DebrisHull;
+							debris = segment.meshObject.AddComponent<DebrisHull>();
 						}
 						else
 						{
 							segment.meshObject.transform.GetChild(0).GetComponent<ParticleSystem>().enableEmission = true;
-							debris = segment.meshObject.AddComponent<DebrisEngine>() as DebrisEngine;
+							debris = segment.meshObject.AddComponent<DebrisEngine>();
 						}
 					}
 					else
 					{
-						debris = segment.meshObject.AddComponent<DebrisHull>() as DebrisHull;
+						debris = segment.meshObject.AddComponent<DebrisHull>();
 					}
 					debris.health = segment.debrisHealth;
 				}
@@ -629,7 +629,7 @@ public class Ship : SpaceObject
 	public Vector3 GetSpawnLoc()
 	{
 		Vector4 bounds = GameObject.Find("_SCENE_ObjectsStatic").GetComponent<LevelBounds>().GetLevelBounds();
-		Vector3 returnLoc = new Vector3(0f, 0f, 0f);
+		Vector3 returnLoc = Vector3.zero;
 		// Level bounds are read as (x, y) for the z range and (w, z) for the x range.
 		returnLoc.x = Random.Range(bounds.w, bounds.z);
 		returnLoc.z = Random.Range(bounds.x, bounds.y);
@@ -703,26 +703,26 @@ public class Ship : SpaceObject
 	{
 		if (RB != null)
 		{
-			Vector3 tVec = RB.velocity;
+			Vector3 clampedVelocity = RB.velocity;
 			// Speed is clamped per axis, so diagonal motion can exceed GetSpeed, up to about 1.41
 			// times it. Angular velocity is also cleared each physics step.
-			if (tVec.x > GetSpeed())
+			if (clampedVelocity.x > GetSpeed())
 			{
-				tVec.x = GetSpeed();
+				clampedVelocity.x = GetSpeed();
 			}
-			if (tVec.x < -GetSpeed())
+			if (clampedVelocity.x < -GetSpeed())
 			{
-				tVec.x = -GetSpeed();
+				clampedVelocity.x = -GetSpeed();
 			}
-			if (tVec.z > GetSpeed())
+			if (clampedVelocity.z > GetSpeed())
 			{
-				tVec.z = GetSpeed();
+				clampedVelocity.z = GetSpeed();
 			}
-			if (tVec.z < -GetSpeed())
+			if (clampedVelocity.z < -GetSpeed())
 			{
-				tVec.z = -GetSpeed();
+				clampedVelocity.z = -GetSpeed();
 			}
-			RB.velocity = tVec;
+			RB.velocity = clampedVelocity;
 			RB.angularVelocity = Vector3.zero;
 		}
 	}
