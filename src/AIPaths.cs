@@ -212,8 +212,7 @@ public class AIPaths : MonoBehaviour {
 					// if not the same node
 					if (node.gameObject.transform.position != testNode.gameObject.transform.position) {
 						// get distance between nodes, but segregate x/z positions
-						Vector3 nodeInfo = node.gameObject.transform.position;
-						float dist = Vector2.Distance (new Vector2 (nodeInfo.x, node.gameObject.transform.position.z), new Vector2 (testNode.transform.position.x, testNode.transform.position.z));
+						float dist = Vector2.Distance (new Vector2 (node.gameObject.transform.position.x, node.gameObject.transform.position.z), new Vector2 (testNode.transform.position.x, testNode.transform.position.z));
 						// if node is closer than minimum distance
 						if (dist <= minDistance) {
 							// raycast layerbounds used for obstacles

@@ -92,12 +92,12 @@ public class LevelTransition : MonoBehaviour {
 	/// Only a fade to black with a level name queues a load; a second load request is ignored while
 	/// alreadyLoading is set. A fade to black with no name only darkens the screen.
 	/// </summary>
-	public void FadeToBlack(bool fade, string levelString, float time)
+	public void FadeToBlack(bool toBlack, string levelString, float time)
 	{
 		// pendTime is reset even when the request is ignored, so any call restarts the countdown
 		// to a queued load.
 		pendTime = time;
-		if(fade)
+		if(toBlack)
 		{
 			//this fade is to black, so lets load the level
 			if(levelString != string.Empty)

@@ -59,8 +59,8 @@ public class WaveManager : SpaceObject
 		globalObjects.playerControls.playerScript.ship.waveManager = this;
 		globalObjects.playerControls.playerScript.ship.gameObject.SetActive(false);
 
-		Vector3 tempPos = startPos;
-		tempPos.x += dropDist;
+		Vector3 dropShipPos = startPos;
+		dropShipPos.x += dropDist;
 
 		// Wave label display
 		if(waveLabel!=null){
@@ -77,7 +77,7 @@ public class WaveManager : SpaceObject
 		globalObjects.playerControls.UIWaves.SetActive(false);
 		globalObjects.playerControls.UIPauseButton.SetActive(false);
 		
-		DropShip.transform.position = tempPos;
+		DropShip.transform.position = dropShipPos;
 		globalObjects.playerControls.cameraTarget = DropShip;
 		globalObjects.playerControls.SetCameraZoom(100.0f,10.0f);
 
@@ -88,16 +88,16 @@ public class WaveManager : SpaceObject
 		}
 		foreach(GameObject node in GameObject.FindGameObjectsWithTag("node")) if(node.GetComponent<AINode>().nodeType == AINode.NodeType.NODE_SPAWN) spawnNodes.Add(node.GetComponent<AINode>());
 		// do the maths
-		foreach(AINode temp in spawnNodes){
-			temp.waveManager = this;
-			foreach(AISpawnShip temp2 in temp.spawnShips){
-				enemiesMax += temp2.spawnCount;
+		foreach(AINode spawnNode in spawnNodes){
+			spawnNode.waveManager = this;
+			foreach(AISpawnShip spawnShip in spawnNode.spawnShips){
+				enemiesMax += spawnShip.spawnCount;
 				enemiesRemaining = enemiesMax;
 			}
 		}
-		foreach(AISpawnShipWave temp in spawnWaves){
-			foreach(AISpawnShip temp2 in temp.ships){
-				enemiesMax += temp2.spawnCount;
+		foreach(AISpawnShipWave wave in spawnWaves){
+			foreach(AISpawnShip spawnShip in wave.ships){
+				enemiesMax += spawnShip.spawnCount;
 				enemiesRemaining = enemiesMax;
 			}
 		}
@@ -118,13 +118,13 @@ public class WaveManager : SpaceObject
 					DropShip.SetActive(false);
 				}
 				if(finalPickup && !failed){
-					int currentWaveTemp = currentWave+1;
+					int nextWave = currentWave+1;
 					string waveValue = string.Empty;
 					// Scene names are zero-padded below 10: wave 3 loads "Wave03", wave 10 loads
 					// "Wave10".
-					if(currentWaveTemp<10){
-						waveValue = "0"+currentWaveTemp;
-					}else waveValue = ""+currentWaveTemp;
+					if(nextWave<10){
+						waveValue = "0"+nextWave;
+					}else waveValue = ""+nextWave;
 					// The key is the saved slot + currentShip + "HighestWave"; a missing key reads 0,
 					// so the first win always records.
 					int currentHighestWave = PlayerPrefs.GetInt(PlayerPrefs.GetInt("CurrentSlot")+""+globalObjects.playerControls.playerScript.currentShip+"HighestWave");
@@ -232,8 +232,8 @@ public class WaveManager : SpaceObject
 	public void StartWave(){
 		areaStarted = true;
 		enemySlider.gameObject.SetActive(true);
-		foreach(AINode temp in spawnNodes){
-			temp.specialActive = true;
+		foreach(AINode spawnNode in spawnNodes){
+			spawnNode.specialActive = true;
 		}
 		newWave = false;
 		if(waveStartLabel!=null){
@@ -250,10 +250,10 @@ public class WaveManager : SpaceObject
 	/// </summary>
 	public void ShipDied(){
 		enemiesRemaining --;
-		foreach(AISpawnShipWave temp in spawnWaves){
-			temp.requiredKills--;
-			if(temp.requiredKills<=0){
-				temp.currentWaveDelay = 0.0f;
+		foreach(AISpawnShipWave wave in spawnWaves){
+			wave.requiredKills--;
+			if(wave.requiredKills<=0){
+				wave.currentWaveDelay = 0.0f;
 			}
 		}
 	}
@@ -276,16 +276,16 @@ public class WaveManager : SpaceObject
 		
 		startPos = globalObjects.playerControls.playerScript.ship.transform.position;
 		
-		Vector3 tempPos = startPos;
-		tempPos.x += 500;
+		Vector3 dropShipPos = startPos;
+		dropShipPos.x += 500;
 		
 		// On a loss the drop ship is placed 10000 units up so it never appears to collect the
 		// player.
 		if(!won){
-			tempPos.y+=10000.0f;
+			dropShipPos.y+=10000.0f;
 		}
 		
-		DropShip.transform.position = tempPos;
+		DropShip.transform.position = dropShipPos;
 		globalObjects.playerControls.SetCameraZoom(100.0f,10.0f);
 		
 		finalPickup = true;
