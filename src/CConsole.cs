@@ -78,16 +78,16 @@ public class CConsole : MonoBehaviour {
 		// submit a command by setting consoleString. Input splits on single spaces and only the
 		// first three words count, so a double space yields an empty argument.
 		if((consoleOpen && Event.current.type == EventType.KeyUp && Event.current.keyCode == KeyCode.Return) || pendingConsoleEnd == true) {
-			string[] stringArray = consoleString.Split(' ');
+			string[] words = consoleString.Split(' ');
 			
-			if(stringArray.Length > 2) {
-				ProcessConsole(stringArray[0], stringArray[1], stringArray[2]);
+			if(words.Length > 2) {
+				ProcessConsole(words[0], words[1], words[2]);
 			}
-			else if(stringArray.Length > 1) {
-				ProcessConsole(stringArray[0], stringArray[1]);
+			else if(words.Length > 1) {
+				ProcessConsole(words[0], words[1]);
 			}
 			else {
-				ProcessConsole(stringArray[0]);
+				ProcessConsole(words[0]);
 			}
 
 			// Kept for UpArrow recall; it starts as "timescale " so the first recall offers that
@@ -192,18 +192,18 @@ public class CConsole : MonoBehaviour {
 			case "orbit":
 				// First call spawns the camera and aims it at the named object. With no match it
 				// has no target and stays still. The next call destroys it.
-				if(isOrbiting == !true) {
-					OrbitCam = Instantiate(orbCamera, new Vector3(0f,0f,0f), Quaternion.identity) as GameObject;
+				if(!isOrbiting) {
+					OrbitCam = Instantiate(orbCamera, Vector3.zero, Quaternion.identity) as GameObject;
 					
 					if(OrbitCam != null) {
 						OrbitCam.GetComponent<Camera>().enabled = true;
 						CMouseOrbit cMouse = OrbitCam.GetComponent<CMouseOrbit>();
 						if(GameObject.Find(varString) != null)
 							cMouse.target = GameObject.Find(varString).transform;
-						isOrbiting = !false;
+						isOrbiting = true;
 					}else Error();
 				}
-				else if(isOrbiting == !false) {
+				else if(isOrbiting) {
 					OrbitCam.GetComponent<Camera>().enabled = false;
 					Destroy(OrbitCam);
 					isOrbiting = false;

@@ -168,7 +168,7 @@ public class Controls : MonoBehaviour
 
 				CameraControl();
 
-				Vector3 playerPosition = lastPlayerPosition;
+				Vector3 camPosition = lastPlayerPosition;
 
 				Vector3 targetNormalised;
 
@@ -197,12 +197,12 @@ public class Controls : MonoBehaviour
 								// Keeps the current height so this lerp moves only x and z and
 								// leaves height to CameraControl.
 								lerpTarget.y = transform.position.y;
-								playerPosition = Vector3.Lerp(transform.position, lerpTarget, Time.deltaTime * camMoveSpeed);
+								camPosition = Vector3.Lerp(transform.position, lerpTarget, Time.deltaTime * camMoveSpeed);
 						} else
 						{
 								cameraTarget = playerScript.ship.gameObject;
 						}
-						lastPlayerPosition = playerPosition;
+						lastPlayerPosition = camPosition;
 				} else
 				{
 						// With no ship the player counts as dead; the camera stays at its last
@@ -211,9 +211,9 @@ public class Controls : MonoBehaviour
 						joyStick.gameObject.SetActive (false);
 				}
 
-				playerPosition.y = transform.position.y;
+				camPosition.y = transform.position.y;
 
-				transform.position = playerPosition;
+				transform.position = camPosition;
 
 
 	}
@@ -464,9 +464,7 @@ public class Controls : MonoBehaviour
 								// dodgeThrust instead of steering.
 								if (playerScript.target != null)
 								{
-									Vector2 jData = joyStick.joystickData;
-							
-									newPos.x = jData.x * dodgeThrust;
+									newPos.x = joyStick.joystickData.x * dodgeThrust;
 									newPos.z = joyStick.joystickData.y * dodgeThrust;
 							
 									playerScript.ship.dodgeThrust = newPos;

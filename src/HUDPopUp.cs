@@ -28,12 +28,12 @@ public class HUDPopUp : MonoBehaviour
 
 		// Scales by dpi relative to 120; 240 dpi doubles the size. Screen.dpi can be 0, which
 		// keeps the prefab size.
-		float resolution = Screen.dpi;
-		float diff = resolution > 0 ? resolution/120.0f : 1.0f;
-		Vector3 tempVect = rect.localScale;
-		tempVect.x = tempVect.x*diff;
-		tempVect.y = tempVect.y*diff;
-		rect.localScale = tempVect;
+		float dpi = Screen.dpi;
+		float dpiScale = dpi > 0 ? dpi/120.0f : 1.0f;
+		Vector3 scale = rect.localScale;
+		scale.x = scale.x*dpiScale;
+		scale.y = scale.y*dpiScale;
+		rect.localScale = scale;
 
 		trackTarget = tempTarget;
 		currentLife = timeout;
@@ -41,7 +41,6 @@ public class HUDPopUp : MonoBehaviour
 		mainCamera = mainCam;
 		target = inVect;
 		text1.text = text;
-		targetOffset = Vector3.zero;
 		targetOffset = new Vector3(0,0,5.0f);
 	}
 
@@ -61,11 +60,11 @@ public class HUDPopUp : MonoBehaviour
 			currentOffset = Vector3.Lerp (currentOffset, targetOffset, Time.deltaTime * 3.0f);
 			temp += currentOffset;
 			
-			rect.anchoredPosition = (Vector2)GetScreenPosition (temp, mainCanvas, mainCamera);
+			rect.anchoredPosition = GetScreenPosition (temp, mainCanvas, mainCamera);
 		}
 	}
 
-	public static Vector3 GetScreenPosition (Vector3 ttransform, Canvas canvas, Camera cam) {
+	public static Vector3 GetScreenPosition (Vector3 worldPos, Canvas canvas, Camera cam) {
 		float canvasResY;
 		float canvasResX;
 		Vector3 temppos;
@@ -73,11 +72,11 @@ public class HUDPopUp : MonoBehaviour
 		canvasResX = canvas.GetComponent<RectTransform>().sizeDelta.x;
 		canvasResY = canvas.GetComponent<RectTransform>().sizeDelta.y;
 
-		temppos = Camera.main.WorldToScreenPoint(ttransform);
+		temppos = Camera.main.WorldToScreenPoint(worldPos);
 		float tempX = temppos.x / Screen.width;
-		float tempXd = Camera.main.WorldToScreenPoint(ttransform).y/Screen.height;
+		float tempY = Camera.main.WorldToScreenPoint(worldPos).y/Screen.height;
 
-		temppos = new Vector3 (canvasResX * tempX - canvasResX / 2, tempXd * canvasResY - canvasResY / 2);
+		temppos = new Vector3 (canvasResX * tempX - canvasResX / 2, tempY * canvasResY - canvasResY / 2);
 		return temppos;
 	}
 }

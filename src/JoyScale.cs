@@ -6,21 +6,21 @@ public class JoyScale : SpaceObject {
 
 	public override void Start () {
 		base.Start ();
-		Bums();
+		StoreScreenSize();
 	}
 
 	/// <summary>
 	/// Diagonal in inches: 1920x1080 at 400 dpi gives about 2203 / 400 = 5.5.
 	/// </summary>
-	void Bums () {
+	void StoreScreenSize () {
 		// Screen.dpi is 0 when the platform cannot report it; the size is then not stored.
-		float num = Screen.dpi;
+		float dpi = Screen.dpi;
 		float width = Screen.width; //pixels
 		float height = Screen.height; //pixels
-		float thirdCoord = width * width + height * height;
-		float screenSize = Mathf.Sqrt(thirdCoord) / num; // in inches;
-		Debug.Log ("The screen is " + screenSize + " big. At dpi " + num);
-		if(num > 0)
+		float diagonalSquared = width * width + height * height;
+		float screenSize = Mathf.Sqrt(diagonalSquared) / dpi; // in inches;
+		Debug.Log ("The screen is " + screenSize + " big. At dpi " + dpi);
+		if(dpi > 0)
 			globalObjects.screenSize = screenSize;
 	}
 

@@ -13,7 +13,7 @@ public class JoystickRounded : MonoBehaviour
 	private static bool
 		enumeratedJoysticks = false; // Flag to ensure that joystick collection only happens once.
 	private static float tapTimeDelta = 0.3f; // Time allowed between taps [seconds]
-	private Vector2 tempPosVec; // A temporary store for manupulating the vector before applying it.
+	private Vector2 stickOffset; // The finger's offset from the centre, clamped to radius.
 
 	private int tapCount; // Current tap count. Not used in this script.
 
@@ -65,7 +65,7 @@ public class JoystickRounded : MonoBehaviour
 		gui.pixelInset = defaultRect;
 		lastFingerId = -1;
 		position = Vector2.zero;
-		tempPosVec = Vector2.zero;
+		stickOffset = Vector2.zero;
 	}
 
 	public bool IsFingerDown ()
@@ -137,11 +137,11 @@ public class JoystickRounded : MonoBehaviour
 					if (touch.tapCount > tapCount)
 						tapCount = touch.tapCount;
 
-					tempPosVec = guiTouchPos - guiCenter;
+					stickOffset = guiTouchPos - guiCenter;
 					// The knob stays within radius pixels of the centre.
-					tempPosVec = Vector2.ClampMagnitude(tempPosVec, radius);
+					stickOffset = Vector2.ClampMagnitude(stickOffset, radius);
 					
-					guiTouchPos = tempPosVec + guiCenter;
+					guiTouchPos = stickOffset + guiCenter;
 
 					Rect rec = gui.pixelInset;
 					rec.x = guiTouchPos.x - guiTouchOffset.x;
@@ -153,10 +153,10 @@ public class JoystickRounded : MonoBehaviour
 				}
 			}
 			
-			// tempPosVec keeps its last value while this joystick's finger is down; a reset zeroes
+			// stickOffset keeps its last value while this joystick's finger is down; a reset zeroes
 			// it.
-			position.x = tempPosVec.x / radius;
-			position.y = tempPosVec.y / radius;
+			position.x = stickOffset.x / radius;
+			position.y = stickOffset.y / radius;
 		}
 	}
 }

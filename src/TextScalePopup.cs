@@ -30,8 +30,7 @@ public class TextScalePopup : MonoBehaviour {
 			{
 				float scale = rect.localScale.x;
 				scale += Time.deltaTime * 7;
-				Vector2 v = new Vector2(scale, scale);
-				rect.localScale = v;
+				rect.localScale = new Vector2(scale, scale);
 			}
 		}
 
@@ -41,8 +40,7 @@ public class TextScalePopup : MonoBehaviour {
 			{
 				float scale = rect.localScale.x;
 				scale -= Time.deltaTime * 7;
-				Vector2 v = new Vector2(scale, scale);
-				rect.localScale = v;
+				rect.localScale = new Vector2(scale, scale);
 			}
 			else
 			{

@@ -58,7 +58,7 @@ public class WorldUIAnchor : MonoBehaviour
 	/// Maps a world point to canvas-centred coordinates; a point mid-screen on an 800x600 canvas
 	/// gives (0,0). Uses Camera.main, not cam.
 	/// </summary>
-	public static Vector3 GetScreenPosition (Vector3 ttransform, Canvas canvas, Camera cam) {
+	public static Vector3 GetScreenPosition (Vector3 worldPos, Canvas canvas, Camera cam) {
 		float canvasResY;
 		float canvasResX;
 		Vector3 temppos;
@@ -66,11 +66,11 @@ public class WorldUIAnchor : MonoBehaviour
 		canvasResX = canvas.GetComponent<RectTransform>().sizeDelta.x;
 		canvasResY = canvas.GetComponent<RectTransform>().sizeDelta.y;
 		
-		temppos = Camera.main.WorldToScreenPoint(ttransform);
+		temppos = Camera.main.WorldToScreenPoint(worldPos);
 		float tempX = temppos.x / Screen.width;
-		float tempXd = Camera.main.WorldToScreenPoint(ttransform).y/Screen.height;
+		float tempY = Camera.main.WorldToScreenPoint(worldPos).y/Screen.height;
 		
-		temppos = new Vector3 (canvasResX * tempX - canvasResX / 2, tempXd * canvasResY - canvasResY / 2);
+		temppos = new Vector3 (canvasResX * tempX - canvasResX / 2, tempY * canvasResY - canvasResY / 2);
 		return temppos;
 	}
 }
